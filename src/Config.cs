@@ -1,0 +1,11 @@
+using System;
+
+namespace RoCord
+{
+    public static class Config
+    {
+        public static string Token = Environment.GetEnvironmentVariable("DISCORD_TOKEN");
+        public static string Icon = "https://www.roblox.com/favicon.ico";
+        public static string Logo = "https://images.rbxcdn.com/logo.png";
+    }
+}
