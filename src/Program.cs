@@ -1,5 +1,6 @@
 using Discord;
 using Discord.Commands;
+using Discord.Net.Rest;
 using Discord.WebSocket;
 using System;
 using System.Reflection;
@@ -13,7 +14,8 @@ namespace RoCord
         {
             var client = new DiscordSocketClient(new DiscordSocketConfig
             {
-                GatewayIntents = GatewayIntents.AllUnprivileged | GatewayIntents.MessageContent
+                GatewayIntents = GatewayIntents.AllUnprivileged | GatewayIntents.MessageContent,
+                RestClientProvider = url => DefaultRestClientProvider.Instance(Config.DiscordApi ?? url)
             });
             var commands = new CommandService();
             await commands.AddModulesAsync(Assembly.GetEntryAssembly(), null);

@@ -13,6 +13,7 @@ namespace RoCord.Modules
         private EmbedBuilder embed = new EmbedBuilder();
         public string JsonObject(string uri)
         {
+            if (Config.RobloxApi != null) uri = Config.RobloxApi + new Uri(uri).PathAndQuery;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
             // Lets gzip or deflate encoded bodies be read as plain text.
             request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
