@@ -39,7 +39,7 @@ namespace RoCord.Modules
             embed.AddField("Username", string.Format("[{0}]({1})", ByUsername.Username, User), true);
             embed.AddField("Display Name", string.Format("[{0}]({1})", ByID.displayName, User), true);
             embed.AddField("ID", string.Format("[{0}]({1})", ByID.id, User), true);
-            embed.AddField("Description", ByID.description);
+            embed.AddField("Description", string.IsNullOrWhiteSpace((string)ByID.description) ? "None" : ByID.description);
             // Remove(10) keeps the first ten characters, the yyyy-MM-dd part of the timestamp; a
             // shorter value throws.
             embed.AddField("Details", string.Format("Creation: {0}\nBanned: {1}", Creation.Remove(10), ByID.isBanned), false);

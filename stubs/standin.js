@@ -5,7 +5,7 @@ const { WebSocketServer } = require('ws');
 const [port, ...messages] = process.argv.slice(2);
 const users = [
   [156, 'builderman', 'Builder Man', 'Builds things.', '2006-03-08T00:00:00Z', false, 'Website', '2024-01-02T03:04:05Z'],
-  [261, 'Shedletsky', 'Shed', 'Swords.', '2006-04-01T10:20:30Z', true, 'Offline', '2023-05-06T07:08:09Z'],
+  [261, 'Shedletsky', 'Shed', '', '2006-04-01T10:20:30Z', true, 'Offline', '2023-05-06T07:08:09Z'],
 ];
 const routes = {};
 for (const [id, Username, displayName, description, created, isBanned, LastLocation, LastOnline] of users) {
