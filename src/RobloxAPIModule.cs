@@ -23,7 +23,7 @@ namespace RoCord.Modules
             using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
             using (Stream stream = response.GetResponseStream())
             using (StreamReader reader = new StreamReader(stream))
-            { var data = reader.ReadToEnd(); return data; }
+                return reader.ReadToEnd();
         }
 
         [Command("whois")]
